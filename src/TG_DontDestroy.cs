@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class TG_DontDestroy : MonoBehaviour
+{
+	void Start () {
+		DontDestroyOnLoad (gameObject);
+	}
+
+	void Update () {
+		
+	}
+}

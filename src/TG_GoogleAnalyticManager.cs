@@ -1,0 +1,48 @@
+using UnityEngine;
+
+public class TG_GoogleAnalyticManager : MonoBehaviour
+{
+	public static TG_GoogleAnalyticManager instance;
+
+	void Awake()
+	{
+		//delete this script if the other script exists
+		if (instance != null) 
+		{ 
+			Destroy (instance); 
+		}
+		//get the reference of this script
+		instance = this; 
+	}
+
+	// Use this for initialization
+	void Start () 
+	{
+		GoogleAnalytics.StartTracking();
+	}
+
+
+	public void TrackEvent(string category, string action, string label, int value)
+	{
+		if (GoogleAnalytics.Client == null)
+				return;
+
+		GoogleAnalytics.Client.SendEventHit(category, action, label, value, false);
+	}
+
+	public void TrackTransaction(string id, string affiliation, string currencyCode, float revenue)
+	{
+		if (GoogleAnalytics.Client == null)
+				return;
+
+		GoogleAnalytics.Client.SendTransactionHit(id, affiliation, currencyCode, revenue, 0.0f, 0.0f);
+	}
+
+	public void TrackScreen(string screenName)
+	{
+		if (GoogleAnalytics.Client == null)
+				return;
+		
+		GoogleAnalytics.Client.SendScreenHit(screenName);
+	}
+}
