@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TG_PlayGamesUI : MonoBehaviour
+{
+	public GameObject playgamesPanel;
+}
