@@ -400,7 +400,7 @@ public class TG_DataFunction : MonoBehaviour
 		}
 
 		//calculate hostages counter & current destination
-		TG_Statistic.instance.destinationCounter = count;
+		TG_Statistic.instance.destinationCounter = TG_HostageManager.instance.allHostages.FindAll (hostage => !hostage.isLocked).Count;
 		TG_Statistic.instance.CalculateCurrentDestination();
 
 
@@ -425,20 +425,7 @@ public class TG_DataFunction : MonoBehaviour
 		System.DateTime prevTime = gameData.lastDate;
 		System.DateTime now = System.DateTime.Now;
 
-		int dy = now.Year - prevTime.Year;
-		int dM = now.Month - prevTime.Month;
-		int dd = now.Day - prevTime.Day;
-		int dH = now.Hour - prevTime.Hour;
-		int dm = now.Minute - prevTime.Minute;
-		int ds = now.Second - prevTime.Second;
-
-		float djy = dy * 365;
-		float djM = dM * 30;
-		float djd = dd;
-
-		float dtotdays = djy + djM + djd;
-
-		float dtotimeInSec = (dtotdays * 24 * 60 * 60) + (dH * 60 * 60) + (dm * 60) + ds; 
+		float dtotimeInSec = (float) (now - prevTime).TotalSeconds;
 
 		gameData.giftTime -= dtotimeInSec;
 

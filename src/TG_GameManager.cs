@@ -156,19 +156,19 @@ public class TG_GameManager : MonoBehaviour
 
 	void CalculateRatio ()
 	{
-		float scale_temp = Screen.width / normalScreenWidth;
+		float scale_temp = (float) Screen.width / normalScreenWidth;
 
 		float tinggiSesuaiWidth = normalScreenHeight * scale_temp;
 
 		if (tinggiSesuaiWidth > Screen.height)
 		{
-			scale_temp = Screen.height / normalScreenHeight;
+			scale_temp = (float) Screen.height / normalScreenHeight;
 		}
 
 		scale = scale_temp;
 
-		scaleX = Screen.width / normalScreenWidth;
-		scaleY = Screen.height / normalScreenHeight;
+		scaleX = (float) Screen.width / normalScreenWidth;
+		scaleY = (float) Screen.height / normalScreenHeight;
 
 		scaleRounded = Mathf.FloorToInt(scale);
 		scaleXRounded = Mathf.FloorToInt(scaleX);

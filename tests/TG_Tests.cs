@@ -109,11 +109,12 @@ public class TG_Tests
 
 		Restart ();
 		Host.BuildMenu (server.url);
+		TG_HostageManager.instance.allHostages [2].isLocked = false;
 		TG_DataFunction.instance.LoadOnline ();
 
 		Assert.False (TG_CostumeManager.instance.allCostumes [1].isLocked);
 		Assert.False (TG_HostageManager.instance.allHostages [1].isLocked);
-		Assert.Equal (2f, TG_Statistic.instance.destinationCounter);
+		Assert.Equal (3f, TG_Statistic.instance.destinationCounter);
 		Assert.Equal (2f, TG_Statistic.instance.destinationCurrent);
 		Assert.Equal (30, TG_Statistic.instance.coinWallet);
 		Assert.Equal (500f, TG_Statistic.instance.distanceBest);
@@ -128,6 +129,7 @@ public class TG_Tests
 		TG_Statistic.instance.coinWallet = 80;
 		TG_DataFunction.instance.LoadOnline ();
 		Assert.Equal (80, TG_Statistic.instance.coinWallet);
+		Assert.Equal (0f, TG_Statistic.instance.destinationCounter);
 
 		TG_MobileManager.instance.playerID = "never-saved";
 		TG_Statistic.instance.coinWallet = 1;
@@ -150,6 +152,12 @@ public class TG_Tests
 
 		Assert.InRange (data.giftTime, 88f, 89f);
 		Assert.InRange (data.skipTime, 38f, 39f);
+
+		// half a year is never 180 days
+		data.lastDate = DateTime.Now.AddMonths (-6);
+		data.giftTime = (float) (DateTime.Now - data.lastDate).TotalSeconds + 60f;
+		TG_DataFunction.instance.CalculateGiftTime ();
+		Assert.InRange (data.giftTime, 55f, 61f);
 	}
 
 	[Fact]
@@ -174,9 +182,9 @@ public class TG_Tests
 	[Fact]
 	public void GameManagerScalesFollowsTheDeviceWorksTheButtonsAndPausesOnHome ()
 	{
-		Screen.SetResolution (960, 640, true);
+		Screen.SetResolution (1200, 720, true);
 		InGame ();
-		Assert.Equal (2f, TG_GameManager.instance.scale);
+		Assert.Equal (2.25f, TG_GameManager.instance.scale);
 
 		Input.deviceOrientation = DeviceOrientation.LandscapeRight;
 		Host.Frame ();
