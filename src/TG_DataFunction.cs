@@ -99,8 +99,8 @@ public class TG_DataFunction : MonoBehaviour
 	{
 		gameData.challenges.Clear(); 
 
-		int _counter = TG_ChallengeManager.instance.allChallenges.Count;
-		for ( int i = 0; i < _counter; i++ )
+		int count = TG_ChallengeManager.instance.allChallenges.Count;
+		for ( int i = 0; i < count; i++ )
 		{
 			TG_Challenge challenge = TG_ChallengeManager.instance.allChallenges[i];
 
@@ -115,8 +115,8 @@ public class TG_DataFunction : MonoBehaviour
 
 		gameData.currentChallengesID.Clear();
 
-		_counter = TG_ChallengeManager.instance.currentChallenges.Length;
-		for (int k = 0; k < _counter; k++)
+		count = TG_ChallengeManager.instance.currentChallenges.Length;
+		for (int k = 0; k < count; k++)
 		{
 			TG_Challenge currChallenge = TG_ChallengeManager.instance.currentChallenges[k];
 
@@ -425,14 +425,14 @@ public class TG_DataFunction : MonoBehaviour
 		System.DateTime prevTime = gameData.lastDate;
 		System.DateTime now = System.DateTime.Now;
 
-		float dtotimeInSec = (float) (now - prevTime).TotalSeconds;
+		float elapsedSeconds = (float) (now - prevTime).TotalSeconds;
 
-		gameData.giftTime -= dtotimeInSec;
+		gameData.giftTime -= elapsedSeconds;
 
 		if (gameData.giftTime < 0)
 			gameData.giftTime = 0f;
 
-		gameData.skipTime -= dtotimeInSec;
+		gameData.skipTime -= elapsedSeconds;
 
 		if (gameData.skipTime < 0)
 			gameData.skipTime = 0f;
