@@ -28,7 +28,7 @@ Host.Frame (KeyCode.Home);
 Console.WriteLine ("Home: paused " + TG_StaticVars.instance.settingScreen.gameObject.activeSelf + ", time scale " + Time.timeScale);
 
 TG_SaveLoad.Save ();
-Console.WriteLine ("saved to " + TG_SaveLoad.path + ": costumes " + TG_CostumeManager.instance.FindUnlockedCustomeToString ()
+Console.WriteLine ("saved to " + TG_SaveLoad.path + ": costumes " + TG_CostumeManager.instance.FindUnlockedCostumeToString ()
 	+ ", hostages " + TG_HostageManager.instance.FindUnlockedHostageToString () + ", coins " + TG_Statistic.instance.coinWallet
 	+ ", challenges " + string.Join (",", TG_DataFunction.instance.gameData.currentChallengesID));
 

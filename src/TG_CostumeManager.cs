@@ -27,7 +27,7 @@ public class TG_CostumeManager : MonoBehaviour
 		return allCostumes.Find (costume => costume.id == id);
 	}
 
-	public string FindUnlockedCustomeToString ()
+	public string FindUnlockedCostumeToString ()
 	{
 		return string.Join (",", allCostumes.FindAll (costume => !costume.isLocked).ConvertAll (costume => costume.id));
 	}

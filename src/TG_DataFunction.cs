@@ -312,7 +312,7 @@ public class TG_DataFunction : MonoBehaviour
 			WWWForm form = new WWWForm();
 			form.AddField("gamecenterID", TG_MobileManager.instance.playerID );
 			form.AddField("os", TG_MobileManager.instance.os );
-			form.AddField("heroesID", TG_CostumeManager.instance.FindUnlockedCustomeToString() );
+			form.AddField("heroesID", TG_CostumeManager.instance.FindUnlockedCostumeToString() );
 			form.AddField("hostageID", TG_HostageManager.instance.FindUnlockedHostageToString() );
 			form.AddField("bestDistance", "" + TG_Statistic.instance.distanceBest );
 			form.AddField("coin", "" + TG_Statistic.instance.coinWallet );

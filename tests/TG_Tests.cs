@@ -70,7 +70,7 @@ public class TG_Tests
 		Application.persistentDataPath = folder;
 		Host.BuildMenu (server.url);
 
-		Assert.Equal ("0,2", TG_CostumeManager.instance.FindUnlockedCustomeToString ());
+		Assert.Equal ("0,2", TG_CostumeManager.instance.FindUnlockedCostumeToString ());
 		Assert.Equal ("2", TG_CostumeManager.instance.selectedCostume.id);
 		Assert.Equal ("1", Assert.Single (TG_HostageManager.instance.unlockedHostages).id);
 		Assert.Equal ("Indonesian", TG_LanguageManager.instance.languageID);
