@@ -180,7 +180,7 @@ public class TG_DataFunction : MonoBehaviour
 
 	void LoadTutorial()
 	{
-		TG_GameManager.instance.tutorialOn = (gameData.isTutorialOn == 1)? true: false;
+		TG_GameManager.instance.tutorialOn = gameData.isTutorialOn == 1;
 	}
 
 	void SaveStatistics()
@@ -280,7 +280,7 @@ public class TG_DataFunction : MonoBehaviour
 		loadLanguage = gameData.loadLanguage ;
 		if (  loadLanguage  ) {
 			LoadLanguage ();
-		} else if ( !loadLanguage ) {
+		} else {
 			TG_LanguageManager.instance.SetDefaultLanguage ();
 		}
 
@@ -368,7 +368,7 @@ public class TG_DataFunction : MonoBehaviour
 		dataJson = SimpleJSON.JSON.Parse(saveString);
 
 		//costume ids
-		string heroText = (string) dataJson["heroesID"];
+		string heroText = dataJson["heroesID"];
 		string[] heroIdsArr = heroText.Split(',');
 
 		int i = 0;
@@ -384,10 +384,9 @@ public class TG_DataFunction : MonoBehaviour
 		}
 
 		//hostage ids
-		string hostageText = (string) dataJson["hostageID"];
+		string hostageText = dataJson["hostageID"];
 		string[] hostagesIdsArr = hostageText.Split(',');
 
-		i = 0;
 		count = hostagesIdsArr.Length;
 		for (i = 0; i < count; i++)
 		{

@@ -156,16 +156,14 @@ public class TG_GameManager : MonoBehaviour
 
 	void CalculateRatio ()
 	{
-		float scale_temp = (float) Screen.width / normalScreenWidth;
+		scale = (float) Screen.width / normalScreenWidth;
 
-		float tinggiSesuaiWidth = normalScreenHeight * scale_temp;
+		float tinggiSesuaiWidth = normalScreenHeight * scale;
 
 		if (tinggiSesuaiWidth > Screen.height)
 		{
-			scale_temp = (float) Screen.height / normalScreenHeight;
+			scale = (float) Screen.height / normalScreenHeight;
 		}
-
-		scale = scale_temp;
 
 		scaleX = (float) Screen.width / normalScreenWidth;
 		scaleY = (float) Screen.height / normalScreenHeight;
@@ -177,14 +175,12 @@ public class TG_GameManager : MonoBehaviour
 
 	public void Jump ()
 	{
-		var playerControl = TG_PlayerManager.instance.mainCharControl;
-		playerControl.JumpUI ();
+		TG_PlayerManager.instance.mainCharControl.JumpUI ();
 	}
 
 	public void Attack ()
 	{
-		var playerControl = TG_PlayerManager.instance.mainCharControl;
-		playerControl.Attack ();
+		TG_PlayerManager.instance.mainCharControl.Attack ();
 	}
 
 	void Update ()
