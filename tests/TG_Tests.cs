@@ -41,7 +41,6 @@ public class TG_Tests
 		return TG_StaticVars.instance.settingScreen.gameObject.activeSelf && Time.timeScale == 0f;
 	}
 
-	// job 1
 	[Fact]
 	public void SaveWritesTheProgressUnderTheDataFolder ()
 	{
@@ -52,7 +51,6 @@ public class TG_Tests
 		Assert.Contains ("\"coinWallet\":40", File.ReadAllText (Assert.Single (Directory.GetFiles (Application.persistentDataPath))));
 	}
 
-	// job 2
 	[Fact]
 	public void StartLoadsWhatWasSavedAndSignsIn ()
 	{
@@ -80,7 +78,6 @@ public class TG_Tests
 		Assert.Equal (Environment.UserName, TG_MobileManager.instance.playerID);
 	}
 
-	// job 3
 	[Fact]
 	public void SavePostsTheProgressOnlyWhenSignedIn ()
 	{
@@ -95,7 +92,6 @@ public class TG_Tests
 		Assert.Equal ("12", server.saves [TG_MobileManager.instance.playerID] ["coin"]);
 	}
 
-	// job 4
 	[Fact]
 	public void LoadOnlineMergesTheSavedProgress ()
 	{
@@ -137,7 +133,6 @@ public class TG_Tests
 		Assert.Equal (1, TG_Statistic.instance.coinWallet);
 	}
 
-	// job 5
 	[Fact]
 	public void GiftAndSkipTimeCountDownFromTheLastSave ()
 	{
@@ -178,7 +173,6 @@ public class TG_Tests
 		Assert.Equal (0f, data.skipTime);
 	}
 
-	// job 6
 	[Fact]
 	public void GameManagerScalesFollowsTheDeviceWorksTheButtonsAndPausesOnHome ()
 	{
@@ -243,7 +237,6 @@ public class TG_Tests
 		Assert.True (Paused ());
 	}
 
-	// job 7
 	[Fact]
 	public void AnalyticsSendHitsOnceTrackingHasStarted ()
 	{
@@ -258,7 +251,6 @@ public class TG_Tests
 		Assert.Null (GoogleAnalytics.Client);
 	}
 
-	// job 8
 	[Fact]
 	public void InitializerReadiesTheCharacterTheScreensAndTheRun ()
 	{
@@ -274,7 +266,6 @@ public class TG_Tests
 		Assert.Equal (2f, TG_Statistic.instance.destinationCurrent);
 	}
 
-	// job 9
 	[Fact]
 	public void ResolutionIsHalvedAndDoubledBackFromAFraction ()
 	{
@@ -285,7 +276,6 @@ public class TG_Tests
 		Assert.Equal (384, Screen.currentResolution.height);
 	}
 
-	// job 10
 	[Fact]
 	public void PoolKeepsHandsBackAndResets ()
 	{
@@ -315,7 +305,6 @@ public class TG_Tests
 		Assert.True (second == null);
 	}
 
-	// job 11
 	[Fact]
 	public void OnlyTheKeptObjectOutlivesASceneLoad ()
 	{
